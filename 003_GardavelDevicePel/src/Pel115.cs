@@ -1,0 +1,40 @@
+using System.Collections.Generic;
+using DeviceScanBase;
+using DeviceScanBase.PluginInterfaces;
+
+namespace Gardavel.Device.Pel
+{
+    /// <summary>
+    /// USB only: no Bluetooth interface, matching the single connection type below.
+    /// </summary>
+    public class Pel115 : BasePelDevice, IUsbDevice, IGardavelDevice
+    {
+        public string DeviceReportedModelId => "115";
+
+        /// <summary>
+        /// Separates this model from the others that share its USB identifier.
+        /// </summary>
+        public int ModelId => 115;
+
+        protected override void AddSupportedConnections()
+        {
+            // Only USB is listed, since this class does not implement IBluetoothDevice.
+            connectionTypes = new[] { ConnectionType.USB_Device };
+        }
+
+        public override string GetHardwareIdentifier()
+        {
+            return "VID_2177&PID_4002";
+        }
+
+        bool IUsbDevice.DiscoverDevice()
+        {
+            return DiscoverDeviceByUsb(ModelId);
+        }
+
+        List<DeviceSettings> IGardavelDevice.GetDeviceList()
+        {
+            return base.GetDeviceList();
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using DeviceScanBase;
+
+namespace Gardavel.Device.Megohmmeter
+{
+    /// <summary>
+    /// Declares no connection types, so it offers nothing to discover.
+    /// </summary>
+    public class Megohmmeter1050 : BaseMegohmmeterDevice
+    {
+        #region IGardavelDevice Members
+        protected override void AddSupportedConnections()
+        {
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using DeviceScanBase;
+using DeviceScanBase.PluginInterfaces;
+
+namespace Gardavel.Device.Megohmmeter
+{
+    /// <summary>
+    /// Bluetooth model found by its own model number rather than a USB identifier.
+    /// </summary>
+    public class Megohmmeter6534 : BaseMegohmmeterDevice, IBluetoothDevice
+    {
+        public string DeviceReportedModelId => "6534";
+        public int ModelId => 6534;
+
+        #region IGardavelDevice Members
+        protected override void AddSupportedConnections()
+        {
+            // Bluetooth is the only connection this model accepts.
+            this.connectionTypes = new ConnectionType[] { ConnectionType.Bluetooth };
+        }
+
+        List<DeviceSettings> IGardavelDevice.GetDeviceList()
+        {
+            return base.GetDeviceList();
+        }
+        #endregion
+        #region IBluetoothDevice Members
+        public override string GetHardwareIdentifier()
+        {
+            // Same value as DeviceReportedModelId, which discovery passes on.
+            return "6534";
+        }
+
+        bool IBluetoothDevice.DiscoverDevice()
+        {
+            // The reported id and numeric model id passed here must stay equal to the hardware
+            // identifier above.
+            return DiscoverDeviceByBluetooth(DeviceReportedModelId, ModelId);
+        }
+        #endregion
+    }
+}

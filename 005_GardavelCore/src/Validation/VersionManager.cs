@@ -1,0 +1,63 @@
+using System;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace Gardavel.Core.Validation
+{
+    //The class enables version checking with the vendor's website.
+    public static class VersionManager
+    {
+        
+        public static async Task<bool> CheckVersion(string ApplicationToBeChecked, string InstalledVersion)
+        {
+            string versionsFileUrl = "https://www.vendor.example/vendor-software/updates/versions.txt";  //the link to the versions.txt
+
+            //recovering the entire file
+            using (HttpClient client = new HttpClient())
+            {
+                client.Timeout = TimeSpan.FromSeconds(2); // 2 seconds timeout setting
+
+                try
+                {
+                    // Blocks on the request, so a failure arrives wrapped in AggregateException
+                    // and the timeout is reported there, not as a bare TaskCanceledException.
+                    string content = client.GetStringAsync(versionsFileUrl).Result;
+
+                    string[] lines = content.Split(
+                        new string[] { "\r\n", "\r", "\n" }, //uses different line endings
+                        StringSplitOptions.RemoveEmptyEntries
+                    );
+
+                    foreach (string line in lines)
+                    {
+                        // Matches by prefix, so a name that starts another entry's name can match
+                        // the wrong line; the first matching line wins.
+                        if (line.StartsWith(ApplicationToBeChecked))
+                        {
+                            string[] parts = line.Split(';');
+                            // Ordinal-free string comparison of "name=version" text, so "name=10"
+                            // sorts below "name=9"; text after the first ';' is ignored.
+                            int comparison = parts[0].CompareTo(ApplicationToBeChecked + "=" + InstalledVersion);
+                            return (comparison > 0); // if the found version is grater than the installed version
+                        }
+                    }
+                    // Also returned when the download fails, so callers cannot tell "no newer
+                    // version" from "check failed".
+                    return false; //this is the case when the searched item was not found in the versions.txt file.
+                }
+                catch (AggregateException ex)
+                {
+                    Console.WriteLine($"Error: {ex.InnerException?.Message}");
+                }
+                catch (TaskCanceledException)
+                {
+                    Console.WriteLine("Request timed out.");
+                    //the false here will be returned
+                }
+            }
+
+            return false;
+        }
+
+    }
+}

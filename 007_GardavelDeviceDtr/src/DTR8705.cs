@@ -1,0 +1,54 @@
+using DeviceScanBase;
+using DeviceScanBase.PluginInterfaces;
+using System.Collections.Generic;
+
+namespace Gardavel.Device.Dtr
+{
+    /// <summary>
+    /// Model 8705; same discovery path as model 8511.
+    /// </summary>
+    public class DTR8705 : BaseDtrDevice, IUsbDevice, IGardavelDevice
+    {
+        /// <summary>
+        /// Gets the reported model ID of the device as reported by the hardware.
+        /// In this case, it is the same as the device ID.
+        /// </summary>
+        public string DeviceReportedModelId
+        {
+            get { return "8705"; }
+        }
+
+        /// <summary>
+        /// Model ID for the device.
+        /// </summary>
+        public int ModelId { get => 8705; }
+
+        protected override void AddSupportedConnections()
+        {
+            // One connection slot, left at its default value.
+            connectionTypes = new DeviceScanBase.ConnectionType[1];
+        }
+
+        /// <summary>
+        /// This method will return a hardware identifier that represents the model of the device.
+        /// It doesn't represent a particular device, but rather the type of device.
+        /// 
+        /// It is used to track the specific model of the device.
+        /// </summary>
+        public override string GetHardwareIdentifier()
+        {
+            return "8705";
+        }
+
+        bool IUsbDevice.DiscoverDevice()
+        {           
+            // Only the model number is passed; no explicit USB identifiers.
+            return DiscoverDeviceByUsb(ModelId);
+        }
+
+        /// <summary>
+        /// Exposed only through IGardavelDevice, forwarding to the base list.
+        /// </summary>
+        List<DeviceScanBase.DeviceSettings> IGardavelDevice.GetDeviceList() => base.GetDeviceList();
+    }
+}
