@@ -21,7 +21,7 @@ namespace Gardavel.Device.DL
             connectionTypes = new ConnectionType[]
             {
                 ConnectionType.Usb,
-                ConnectionType.BlueTooth
+                ConnectionType.Bluetooth
             };
         }
 

@@ -18,8 +18,8 @@ namespace Gardavel.Device.Pel
 
         protected override void AddSupportedConnections()
         {
-            // Serial discovery below is reached through the USB_Device entry here.
-            connectionTypes = new[] { ConnectionType.USB_Device, ConnectionType.Bluetooth };
+            // Serial discovery below is reached through the Usb entry here.
+            connectionTypes = new[] { ConnectionType.Usb, ConnectionType.Bluetooth };
         }
 
         public override string GetHardwareIdentifier()

@@ -18,7 +18,7 @@ namespace Gardavel.Device.Pel
 
         protected override void AddSupportedConnections()
         {
-            connectionTypes = new[] { ConnectionType.USB_Device, ConnectionType.Bluetooth };
+            connectionTypes = new[] { ConnectionType.Usb, ConnectionType.Bluetooth };
         }
 
         public override string GetHardwareIdentifier()

@@ -19,7 +19,7 @@ namespace Gardavel.Device.Pel
         protected override void AddSupportedConnections()
         {
             // Only USB is listed, since this class does not implement IBluetoothDevice.
-            connectionTypes = new[] { ConnectionType.USB_Device };
+            connectionTypes = new[] { ConnectionType.Usb };
         }
 
         public override string GetHardwareIdentifier()

@@ -15,11 +15,12 @@ namespace DeviceScanBase
     /// </summary>
     public enum ConnectionType
     {
-        USB,
+        Usb,
         Serial,
         Ethernet,
         Bluetooth,
-        IRD
+        IRD,
+        All
     }
 
     public enum ReadSource
@@ -154,6 +155,45 @@ namespace DeviceScanBase
                         }
                     }
 
+                }
+
+                return (accumulatedDeviceInfo.Count > 0);
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+
+        /// <summary>
+        /// Filters on the caller's VID and PID instead of the hardware identifier; every unit found
+        /// is tagged with modelId.
+        /// </summary>
+        public bool DiscoverDtrDeviceByUsb(string vid, string pid, int modelId)
+        {
+            try
+            {
+                ManagementObjectSearcher ManagementSearchObject = new ManagementObjectSearcher("SELECT * FROM Win32_PnPEntity where DeviceID like 'USB%VID_" + vid + "&PID_" + pid + "%'");
+
+                foreach (ManagementObject ManagementObjectItem in ManagementSearchObject.Get())
+                {
+                    DeviceSettings deviceSettings = new DeviceSettings();
+
+                    deviceSettings["DevType"] = "5";                // USB
+                    deviceSettings["ComPort"] = ManagementObjectItem["Caption"].ToString().Split(new string[] { "(", ")" }, StringSplitOptions.RemoveEmptyEntries)[1];
+
+                    deviceSettings["Model"] = modelId.ToString();
+                    Match ResultMatch = Regex.Match(ManagementObjectItem["DeviceID"].ToString(), "VID_([0-9A-Fa-f]+).PID_([0-9A-Fa-f]+)\\\\(.+)");
+                    if (ResultMatch.Success)
+                    {
+                        deviceSettings["PID"] = ResultMatch.Groups[2].ToString();
+                        deviceSettings["ProdString"] = ResultMatch.Groups[3].ToString();
+                        deviceSettings["VID"] = ResultMatch.Groups[1].ToString();
+                        deviceSettings["SerNum"] = ResultMatch.Groups[3].ToString().Split('_')[1];
+
+                        accumulatedDeviceInfo.Add(deviceSettings);
+                    }
                 }
 
                 return (accumulatedDeviceInfo.Count > 0);

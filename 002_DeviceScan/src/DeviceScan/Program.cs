@@ -74,7 +74,7 @@ namespace DeviceScan
             // has finished, and are then replaced.
             ds.ClearOldDeviceEntries();
             
-            ds.WriteFoundDevices(DevList.Values.ToList(), WriteDestination.RegistryUser);
+            ds.WriteFoundDevices(DevList.Values.ToList(), WriteDestination.Registry);
         }
 
         private static void LogToEventViewer(string Message)

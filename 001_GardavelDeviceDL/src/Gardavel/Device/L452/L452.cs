@@ -21,7 +21,7 @@ namespace Gardavel.Device.L452
             connectionTypes = new[]
             {
                 ConnectionType.Serial,
-                ConnectionType.BlueTooth
+                ConnectionType.Bluetooth
             };
         }
 
