@@ -76,9 +76,10 @@ namespace DeviceScanBase
                 // we need to iterate the subkey of BTHENUM
                 foreach (string subKeyName in baseKey.GetSubKeyNames())
                 {
-                    // Searches Dev_ subkeys only. The first instance whose ContainerID equals the
-                    // given one, case-sensitively, supplies the name.
-                    if (subKeyName.StartsWith("Dev_"))
+                    // Searches Dev_ subkeys only, in any case, as registry names are. The first
+                    // instance whose ContainerID equals the given one, case-sensitively, supplies
+                    // the name.
+                    if (subKeyName.StartsWith("Dev_", StringComparison.OrdinalIgnoreCase))
                     {
                         RegistryKey subKey = baseKey.OpenSubKey(subKeyName);
                         foreach (string instanceSubKeyName in subKey.GetSubKeyNames())

@@ -268,12 +268,12 @@ namespace DeviceScan
         }
 
         /// <summary>
-        /// Deletes only subkeys named exactly Device followed by digits. Devices, User0 and similar
-        /// names don't match the anchored pattern.
+        /// Deletes only subkeys named exactly Device followed by digits, in any case, as registry
+        /// names are. Devices, User0 and similar names don't match the anchored pattern.
         /// </summary>
         public void ClearOldDeviceEntries()
         {
-            Regex deviceString = new Regex(@"^Device\d+$");
+            Regex deviceString = new Regex(@"^Device\d+$", RegexOptions.IgnoreCase);
             using (RegistryKey rKey = Registry.CurrentUser.OpenSubKey(@"Software\MiriFen\USBIdent\", true))
             {
                 if(rKey != null)

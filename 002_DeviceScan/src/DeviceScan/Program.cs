@@ -16,8 +16,8 @@ namespace DeviceScan
             DeviceScanApplication.CheckDefaultRegistry();
 
             // Arguments come first; registry values are added only for names the arguments lack,
-            // so arguments win. An argument named --SearchMask is a different key from the
-            // registry name SearchMask, since the "--" is kept.
+            // so arguments win. An argument --SearchMask is stored as SearchMask, the registry's
+            // name.
             Dictionary<string, string> settingsFromArgs = SettingsReader.Parse(args);
             Dictionary<string, string> userSettings = new Dictionary<string, string>();
             using (RegistryKey key = Registry.CurrentUser.OpenSubKey(CDAUserPath))
@@ -56,10 +56,9 @@ namespace DeviceScan
                 ds.AddInterface(ConnectionType.Bluetooth);
             }
 
-            // Bit 8 adds USB again, the same as bit 1, so no mask value ever enables Ethernet.
             if ((SearchMask & 8) > 0)
             {
-                ds.AddInterface(ConnectionType.Usb);
+                ds.AddInterface(ConnectionType.Ethernet);
             }
 
             // LoadPlugins() adds this same path again, so the loader gets it twice.
@@ -113,8 +112,8 @@ namespace DeviceScan
                     {
                         // The value after a "--" name is taken even if it also starts with "--". A
                         // repeated name throws from Dictionary.Add. Words without "--" that are
-                        // not values are ignored.
-                        Results.Add(arg, args[++i]);
+                        // not values are ignored. The name is stored without its "--".
+                        Results.Add(arg.Substring(2), args[++i]);
                     }
                     else
                     {
