@@ -7,10 +7,14 @@ namespace Gardavel.Core.Validation
     //The class enables version checking with the vendor's website.
     public static class VersionManager
     {
-        
+        /// <summary>
+        /// The address of versions.txt that CheckVersion reads; set it to check against another.
+        /// </summary>
+        public static string VersionsFileUrl = "https://www.vendor.example/vendor-software/updates/versions.txt";
+
         public static async Task<bool> CheckVersion(string ApplicationToBeChecked, string InstalledVersion)
         {
-            string versionsFileUrl = "https://www.vendor.example/vendor-software/updates/versions.txt";  //the link to the versions.txt
+            string versionsFileUrl = VersionsFileUrl;  //the link to the versions.txt
 
             //recovering the entire file
             using (HttpClient client = new HttpClient())
