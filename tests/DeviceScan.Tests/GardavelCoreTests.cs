@@ -136,13 +136,13 @@ namespace DeviceScan.Tests
         }
 
         [Fact]
-        public void VersionManagerReportsOnlyANewerListedVersion()
+        public async Task VersionManagerReportsOnlyANewerListedVersion()
         {
             int port = FreePort();
             HttpListener server = new HttpListener();
             server.Prefixes.Add("http://127.0.0.1:" + port + "/");
             server.Start();
-            Task.Run(() =>
+            _ = Task.Run(() =>
             {
                 while (server.IsListening)
                 {
@@ -155,13 +155,13 @@ namespace DeviceScan.Tests
             try
             {
                 VersionManager.VersionsFileUrl = "http://127.0.0.1:" + port + "/versions.txt";
-                Assert.True(VersionManager.CheckVersion("DeviceScan", "0.1.5").Result);
-                Assert.False(VersionManager.CheckVersion("DeviceScan", "0.1.6").Result);
-                Assert.False(VersionManager.CheckVersion("DeviceScan", "0.1.7").Result);
-                Assert.False(VersionManager.CheckVersion("Analyzer", "0.0.1").Result);
+                Assert.True(await VersionManager.CheckVersion("DeviceScan", "0.1.5"));
+                Assert.False(await VersionManager.CheckVersion("DeviceScan", "0.1.6"));
+                Assert.False(await VersionManager.CheckVersion("DeviceScan", "0.1.7"));
+                Assert.False(await VersionManager.CheckVersion("Analyzer", "0.0.1"));
 
                 VersionManager.VersionsFileUrl = "http://127.0.0.1:" + FreePort() + "/versions.txt";
-                Assert.False(VersionManager.CheckVersion("DeviceScan", "0.1.5").Result);
+                Assert.False(await VersionManager.CheckVersion("DeviceScan", "0.1.5"));
             }
             finally
             {
