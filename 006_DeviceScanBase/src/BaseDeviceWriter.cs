@@ -40,6 +40,7 @@ namespace DeviceScanBase
             }
 
             List<string> columns = new DeviceSettings().Settings.Keys.ToList();
+            string insert = $"INSERT INTO Devices ({string.Join(", ", columns)}) VALUES ({string.Join(", ", columns.Select(c => "$" + c))})";
             using (var conn = new SQLiteConnection($"Data Source={SQLiteDatabaseFile}"))
             {
                 conn.Open();
@@ -52,7 +53,7 @@ namespace DeviceScanBase
 
                     foreach (DeviceSettings device in deviceInfo)
                     {
-                        using (var command = new SQLiteCommand($"INSERT INTO Devices ({string.Join(", ", columns)}) VALUES ({string.Join(", ", columns.Select(c => "$" + c))})", conn))
+                        using (var command = new SQLiteCommand(insert, conn))
                         {
                             foreach (string column in columns)
                             {
