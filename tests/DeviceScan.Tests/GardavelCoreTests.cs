@@ -43,7 +43,13 @@ namespace DeviceScan.Tests
             UseOwnEventLog();
             string database = Path.Combine(NewFolder(), "logs", "log.db");
             Directory.CreateDirectory(Path.GetDirectoryName(database));
-            File.WriteAllText(database, "an older database");
+            using (var conn = new SQLiteConnection("Data Source=" + database))
+            using (var command = new SQLiteCommand("CREATE TABLE Logs (Id INTEGER PRIMARY KEY AUTOINCREMENT, Timestamp DATETIME, Source TEXT, LogLevel TEXT, Message TEXT);"
+                + "INSERT INTO Logs (Source, LogLevel, Message) VALUES ('Probe', 'Error', 'an earlier run')", conn))
+            {
+                conn.Open();
+                command.ExecuteNonQuery();
+            }
             Assert.Throws<ArgumentException>(() => DatabaseLogger.GetInstance(""));
 
             DatabaseLogger logger = DatabaseLogger.GetInstance(database, LogLevel.Warning);
@@ -51,7 +57,8 @@ namespace DeviceScan.Tests
             logger.Log(LogLevel.Warning, "Probe", "low battery");
             logger.Log(LogLevel.Fatal, "Probe", "probe lost");
 
-            Assert.Equal("an older database", File.ReadAllText(database + "_rollover.bak"));
+            // A start keeps the logs of earlier runs.
+            Assert.False(File.Exists(database + "_rollover.bak"));
             var rows = new List<string>();
             using (var conn = new SQLiteConnection("Data Source=" + database))
             using (var command = new SQLiteCommand("SELECT Source, LogLevel, Message FROM Logs ORDER BY Id", conn))
@@ -65,7 +72,7 @@ namespace DeviceScan.Tests
                     }
                 }
             }
-            Assert.Equal(new[] { "Probe|Warning|low battery", "Probe|Fatal|probe lost" }, rows);
+            Assert.Equal(new[] { "Probe|Error|an earlier run", "Probe|Warning|low battery", "Probe|Fatal|probe lost" }, rows);
             Assert.Equal("[Fatal] Probe: probe lost", LoggedEntry("probe lost").Message.Trim());
         }
 
@@ -147,7 +154,7 @@ namespace DeviceScan.Tests
                 while (server.IsListening)
                 {
                     HttpListenerContext context = server.GetContext();
-                    byte[] body = Encoding.UTF8.GetBytes("Logger=2.0.0\nDeviceScan=0.1.6;notes\n");
+                    byte[] body = Encoding.UTF8.GetBytes("Logger=2.0.0\nDeviceScanPlus=9.0\nDeviceScan=0.1.10;notes\n");
                     context.Response.OutputStream.Write(body, 0, body.Length);
                     context.Response.Close();
                 }
@@ -155,9 +162,10 @@ namespace DeviceScan.Tests
             try
             {
                 VersionManager.VersionsFileUrl = "http://127.0.0.1:" + port + "/versions.txt";
-                Assert.True(await VersionManager.CheckVersion("DeviceScan", "0.1.5"));
-                Assert.False(await VersionManager.CheckVersion("DeviceScan", "0.1.6"));
-                Assert.False(await VersionManager.CheckVersion("DeviceScan", "0.1.7"));
+                // Versions compare number by number, and only the line of this very name counts.
+                Assert.True(await VersionManager.CheckVersion("DeviceScan", "0.1.9"));
+                Assert.False(await VersionManager.CheckVersion("DeviceScan", "0.1.10"));
+                Assert.False(await VersionManager.CheckVersion("DeviceScan", "0.1.11"));
                 Assert.False(await VersionManager.CheckVersion("Analyzer", "0.0.1"));
 
                 VersionManager.VersionsFileUrl = "http://127.0.0.1:" + FreePort() + "/versions.txt";

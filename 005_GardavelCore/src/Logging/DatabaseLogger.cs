@@ -37,7 +37,8 @@ namespace Gardavel.Core.Logging
             {
                 System.IO.Directory.CreateDirectory(directory);
             }
-            RolloverDatabase();
+            //An existing database is kept; Log rolls it over once it grows too large.
+            CreateDatabase();
         }
 
         public void Log(LogLevel logLevel, string source, string message)
@@ -57,11 +58,13 @@ namespace Gardavel.Core.Logging
                 using (var conn = new System.Data.SQLite.SQLiteConnection($"Data Source={ConnectionString}"))
                 {
                     conn.Open();
-                    var cmd = GetInsertCommand(conn, "Logs", new List<string> { "Source", "LogLevel", "Message" });
-                    cmd.Parameters["$p0"].Value = source;
-                    cmd.Parameters["$p1"].Value = logLevel.GetDescription();
-                    cmd.Parameters["$p2"].Value = message;
-                    cmd.ExecuteNonQuery();
+                    using (var cmd = GetInsertCommand(conn, "Logs", new List<string> { "Source", "LogLevel", "Message" }))
+                    {
+                        cmd.Parameters["$p0"].Value = source;
+                        cmd.Parameters["$p1"].Value = logLevel.GetDescription();
+                        cmd.Parameters["$p2"].Value = message;
+                        cmd.ExecuteNonQuery();
+                    }
                 }
                 //Check database size, rollover if too large (2gb)
                 if ((new FileInfo(ConnectionString).Length / 1024 / 1024 / 1024) >= 2)

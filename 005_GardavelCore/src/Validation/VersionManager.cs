@@ -34,14 +34,13 @@ namespace Gardavel.Core.Validation
 
                     foreach (string line in lines)
                     {
-                        // Matches by prefix, so a name that starts another entry's name can match
-                        // the wrong line; the first matching line wins.
-                        if (line.StartsWith(ApplicationToBeChecked))
+                        // The first line for exactly this name wins.
+                        if (line.StartsWith(ApplicationToBeChecked + "="))
                         {
                             string[] parts = line.Split(';');
-                            // Ordinal-free string comparison of "name=version" text, so "name=10"
-                            // sorts below "name=9"; text after the first ';' is ignored.
-                            int comparison = parts[0].CompareTo(ApplicationToBeChecked + "=" + InstalledVersion);
+                            // Compares the versions number by number, so 10 ranks above 9; text
+                            // after the first ';' is ignored.
+                            int comparison = CompareVersions(parts[0].Substring(ApplicationToBeChecked.Length + 1), InstalledVersion);
                             return (comparison > 0); // if the found version is grater than the installed version
                         }
                     }
@@ -63,5 +62,22 @@ namespace Gardavel.Core.Validation
             return false;
         }
 
+        //Compares dot-separated parts as numbers where both are numbers, else as text; a missing part counts as 0.
+        private static int CompareVersions(string listedVersion, string installedVersion)
+        {
+            string[] listed = listedVersion.Split('.');
+            string[] installed = installedVersion.Split('.');
+            for (int i = 0; i < Math.Max(listed.Length, installed.Length); i++)
+            {
+                string a = i < listed.Length ? listed[i] : "0";
+                string b = i < installed.Length ? installed[i] : "0";
+                int comparison = int.TryParse(a, out int x) && int.TryParse(b, out int y) ? x.CompareTo(y) : string.CompareOrdinal(a, b);
+                if (comparison != 0)
+                {
+                    return comparison;
+                }
+            }
+            return 0;
+        }
     }
 }
