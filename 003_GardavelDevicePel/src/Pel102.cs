@@ -21,7 +21,7 @@ namespace Gardavel.Device.Pel
         public int ModelId => 102;
         protected override void AddSupportedConnections()
         {
-            connectionTypes = new ConnectionType[1];
+            connectionTypes = new[] { ConnectionType.Usb, ConnectionType.Bluetooth };
         }
 
         public override string GetHardwareIdentifier()

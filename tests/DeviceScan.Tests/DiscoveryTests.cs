@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using DeviceScanBase;
 using DeviceScanBase.PluginInterfaces;
+using Gardavel.Core.Plugins;
 using Gardavel.Device.Dtr;
 using Microsoft.Win32;
 using Xunit;
@@ -205,6 +206,18 @@ namespace DeviceScan.Tests
                 "3 COM10 407 0 0 F407 PowerPad ",
                 "3 COM9 6416 0 0 GTC 6416 "
             }, Records(devices));
+        }
+
+        [Fact]
+        public void EveryBluetoothPluginDeclaresBluetooth()
+        {
+            var bluetooth = new InterfacePlugin<IBluetoothDevice>();
+            PluginLoader loader = new PluginLoader(AppDomain.CurrentDomain.BaseDirectory, "*.dll");
+            loader.AddInterface(bluetooth);
+            loader.LoadPlugins();
+
+            Assert.Contains("Gardavel.Device.Pel.Pel102", bluetooth.GetKeys());
+            Assert.Empty(bluetooth.GetKeys().Where(key => !((BaseDevice)bluetooth[key]).SupportsConnectionType(ConnectionType.Bluetooth)));
         }
 
         [Fact]
