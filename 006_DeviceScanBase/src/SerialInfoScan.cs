@@ -51,6 +51,7 @@ namespace DeviceScanBase
                             device.Close();
                             return ftdiDeviceList[i].SerialNumber;
                         }
+                        device.Close();
                     }
                 }
             }
@@ -95,6 +96,7 @@ namespace DeviceScanBase
                             device.Close();
                             return ftdiDeviceList[i].Description;
                         }
+                        device.Close();
                     }
                 }
             }

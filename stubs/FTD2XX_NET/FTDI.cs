@@ -2,6 +2,7 @@
 // is not on this machine. Its devices are the rows of the attached-device table (DeviceTable.cs)
 // that carry a D2XX serial number.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using DeviceScanStubs;
 
@@ -12,7 +13,8 @@ namespace FTD2XX_NET
         public enum FT_STATUS
         {
             FT_OK,
-            FT_DEVICE_NOT_FOUND
+            FT_DEVICE_NOT_FOUND,
+            FT_DEVICE_NOT_OPENED
         }
 
         public class FT_DEVICE_INFO_NODE
@@ -22,6 +24,12 @@ namespace FTD2XX_NET
         }
 
         private AttachedDevice openDevice;
+
+        /// <summary>
+        /// Serial numbers of the devices that an FTDI object has opened and not closed: a device
+        /// is open to one handle at a time.
+        /// </summary>
+        private static readonly HashSet<string> heldDevices = new HashSet<string>();
 
         private static AttachedDevice[] FtdiDevices()
         {
@@ -50,7 +58,16 @@ namespace FTD2XX_NET
         public FT_STATUS OpenBySerialNumber(string serialnumber)
         {
             openDevice = FtdiDevices().FirstOrDefault(d => d.FtdiSerialNumber == serialnumber);
-            return openDevice == null ? FT_STATUS.FT_DEVICE_NOT_FOUND : FT_STATUS.FT_OK;
+            if (openDevice == null)
+            {
+                return FT_STATUS.FT_DEVICE_NOT_FOUND;
+            }
+            if (!heldDevices.Add(serialnumber))
+            {
+                openDevice = null;
+                return FT_STATUS.FT_DEVICE_NOT_OPENED;
+            }
+            return FT_STATUS.FT_OK;
         }
 
         /// <summary>
@@ -64,6 +81,10 @@ namespace FTD2XX_NET
 
         public FT_STATUS Close()
         {
+            if (openDevice != null)
+            {
+                heldDevices.Remove(openDevice.FtdiSerialNumber);
+            }
             openDevice = null;
             return FT_STATUS.FT_OK;
         }
