@@ -42,6 +42,10 @@ namespace DeviceScanBase
                 // InnerException.
                 throw new Exception(String.Format("An exception was thrown while retrieving the Container Id. {0}", ex));
             }
+            finally
+            {
+                key.Close();
+            }
 
         }
 
@@ -71,6 +75,8 @@ namespace DeviceScanBase
         {
             string path = "SYSTEM\\CurrentControlSet\\Enum\\BTHENUM\\";
             baseKey = baseKey.OpenSubKey(path);
+            // A machine that never had Bluetooth has no BTHENUM key.
+            if (baseKey == null) { return null; }
             try
             {
                 // we need to iterate the subkey of BTHENUM
@@ -81,13 +87,17 @@ namespace DeviceScanBase
                     // the name.
                     if (subKeyName.StartsWith("Dev_", StringComparison.OrdinalIgnoreCase))
                     {
-                        RegistryKey subKey = baseKey.OpenSubKey(subKeyName);
-                        foreach (string instanceSubKeyName in subKey.GetSubKeyNames())
+                        using (RegistryKey subKey = baseKey.OpenSubKey(subKeyName))
                         {
-                            RegistryKey instanceSubKey = subKey.OpenSubKey(instanceSubKeyName);
-                            if (deviceContainerId.Equals(instanceSubKey.GetValue("ContainerID") as string))
+                            foreach (string instanceSubKeyName in subKey.GetSubKeyNames())
                             {
-                                return instanceSubKey.GetValue("FriendlyName") as string;
+                                using (RegistryKey instanceSubKey = subKey.OpenSubKey(instanceSubKeyName))
+                                {
+                                    if (deviceContainerId.Equals(instanceSubKey.GetValue("ContainerID") as string))
+                                    {
+                                        return instanceSubKey.GetValue("FriendlyName") as string;
+                                    }
+                                }
                             }
                         }
                     }
@@ -96,6 +106,10 @@ namespace DeviceScanBase
             catch (Exception ex)
             {
                 throw new Exception(string.Format("An error was encountered while traversing the BTHENUM path of the registry. {0}", ex));
+            }
+            finally
+            {
+                baseKey.Close();
             }
             // Null when no instance matches.
             return null;

@@ -29,8 +29,21 @@ namespace DeviceScan.Tests
             Assert.Equal(new[] { "5", "104", "2177", "4002", "00417", "PEL104_00417" },
                 new[] { "DevType", "Model", "VID", "PID", "SerNum", "ProdString" }.Select(name => devices["COM3"][name]));
             Assert.Equal(new[] { "5", "913", "05521" }, new[] { "DevType", "Model", "SerNum" }.Select(name => devices["COM4"][name]));
-            Assert.Equal(new[] { "2", "232", "403", "6001", "AR0IIHZW" },
+            Assert.Equal(new[] { "2", "232", "0403", "6001", "AR0IIHZW" },
                 new[] { "DevType", "Model", "VID", "PID", "SerNum" }.Select(name => devices["COM7"][name]));
+        }
+
+        [Fact]
+        public void MachineThatNeverHadBluetoothStillGetsItsInstrumentsWritten()
+        {
+            string home = NewFolder();
+            // Windows gives every device a ContainerID, a USB instrument's port too; there is no BTHENUM key.
+            string port = Path.Combine(home, "machine", "LocalMachine", "system", "currentcontrolset", "enum", "usb", "vid_2177&pid_4002", "pel104_00417");
+            Directory.CreateDirectory(port);
+            File.WriteAllText(Path.Combine(port, "values.xml"), "<values><value name=\"ContainerID\" type=\"string\">{6f1d8a43-2c5e-4b7a-9e3d-000000000417}</value></values>");
+
+            Assert.Equal(0, RunDeviceScan(home, WriteTable(ThreeInstruments)).ExitCode);
+            Assert.Equal("3", ReadKey(home, "Devices")["NumFound"]);
         }
 
         [Fact]
