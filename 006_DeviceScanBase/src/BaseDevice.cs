@@ -213,8 +213,6 @@ namespace DeviceScanBase
         {
             try
             {
-                DeviceSettings deviceSettings = new DeviceSettings();
-
                 ManagementObjectSearcher ManagementSearchObject = new ManagementObjectSearcher("SELECT * FROM Win32_PnPEntity where DeviceID like 'USB%" + GetHardwareIdentifier() + "%'");
 
                 foreach (ManagementObject ManagementObjectItem in ManagementSearchObject.Get())
@@ -222,6 +220,7 @@ namespace DeviceScanBase
                     Match ResultMatch = Regex.Match(ManagementObjectItem["DeviceID"].ToString(), "VID_([0-9A-Fa-f]+).PID_([0-9A-Fa-f]+)\\\\(.+)");
                     if (ResultMatch.Success)
                     {
+                        DeviceSettings deviceSettings = new DeviceSettings();
                         deviceSettings["DevType"] = "5";                // USB
                         deviceSettings["ComPort"] = UsbInfoScan.GetComPort(p_VID, p_PID);
                         deviceSettings["Model"] = ModelNumberForOutput.ToString();
@@ -251,9 +250,9 @@ namespace DeviceScanBase
 
                 foreach (ManagementObject ManagementObjectItem in ManagementSearchObject.Get())
                 {
-                    // Matches the bare model number anywhere in the ID, so model 12 also accepts
-                    // IDs containing 120 or 312.
-                    if (ManagementObjectItem["DeviceID"].ToString().Contains(ModelNumber.ToString()))
+                    // Matches the model number followed by the hyphen that comes before the serial
+                    // number, e.g. "913-" in "DL913-05521".
+                    if (ManagementObjectItem["DeviceID"].ToString().Contains(ModelNumber.ToString() + "-"))
                     {
                         DeviceSettings deviceSettings = new DeviceSettings();
 
@@ -262,9 +261,8 @@ namespace DeviceScanBase
 
                         deviceSettings["Model"] = ModelNumber.ToString();
                         Match ResultMatch = Regex.Match(ManagementObjectItem["DeviceID"].ToString(), "VID_([0-9A-Fa-f]+).PID_([0-9A-Fa-f]+)\\\\(.+)");
-                        // The first matched ID that lacks the VID/PID pattern ends the whole scan
-                        // with false, and later entities are not examined.
-                        if (!ResultMatch.Success) { return false; }
+                        // A matched ID that lacks the VID/PID pattern is skipped.
+                        if (!ResultMatch.Success) { continue; }
                         deviceSettings["PID"] = ResultMatch.Groups[2].ToString();
                         deviceSettings["ProdString"] = ResultMatch.Groups[3].ToString();
                         deviceSettings["VID"] = ResultMatch.Groups[1].ToString();
@@ -311,16 +309,14 @@ namespace DeviceScanBase
 
                         deviceSettings["Model"] = "232";    // It's always a 232 until we have a non-232 device...
 
-                        // VID_0403+PID_6001+AR0IIHZW
-                        int[] ints = ExtractNumbers(ManagementObjectItem["DeviceID"].ToString());
+                        // VID_0403+PID_6001+AR0IIHZW gives VID "0403" and PID "6001", in hex as
+                        // written.
+                        Match ResultMatch = Regex.Match(ManagementObjectItem["DeviceID"].ToString(), "VID_([0-9A-Fa-f]+).PID_([0-9A-Fa-f]+)");
 
-                        // ExtractNumbers reads digits only, so "VID_0403+PID_6001+AR0IIHZW" yields
-                        // {403, 6001, 0}. Leading zeros are dropped and hex letters split a run:
-                        // PID "6A01" would make ints[1] equal 6.
-                        deviceSettings["PID"] = ints[1].ToString();
+                        deviceSettings["PID"] = ResultMatch.Groups[2].ToString();
                         deviceSettings["ProdString"] = ManagementObjectItem["Name"].ToString();
 
-                        deviceSettings["VID"] = ints[0].ToString();
+                        deviceSettings["VID"] = ResultMatch.Groups[1].ToString();
                         // Empty when no FTDI device reports this COM port.
                         deviceSettings["SerNum"] = SerialInfoScan.GetFtdiSerialNumber(deviceSettings["ComPort"]);
 
@@ -374,12 +370,12 @@ namespace DeviceScanBase
                             deviceSettings["Model"] = ModelId.ToString();    // Show the model from the device that matches Id
 
                             // VID_0403+PID_6001+AR0IIHZW
-                            int[] ints = ExtractNumbers(ManagementObjectItem["DeviceID"].ToString());
+                            Match ResultMatch = Regex.Match(ManagementObjectItem["DeviceID"].ToString(), "VID_([0-9A-Fa-f]+).PID_([0-9A-Fa-f]+)");
 
-                            deviceSettings["PID"] = ints[1].ToString();
+                            deviceSettings["PID"] = ResultMatch.Groups[2].ToString();
                             deviceSettings["ProdString"] = ftdiDescription;
 
-                            deviceSettings["VID"] = ints[0].ToString();
+                            deviceSettings["VID"] = ResultMatch.Groups[1].ToString();
                             deviceSettings["SerNum"] = SerialInfoScan.GetFtdiSerialNumber(deviceSettings["ComPort"]);
 
                             accumulatedDeviceInfo.Add(deviceSettings);
@@ -430,9 +426,8 @@ namespace DeviceScanBase
 
                         deviceSettings["Model"] = "0";
                         Match ResultMatch = Regex.Match(ManagementObjectItem["DeviceID"].ToString(), "VID_([0-9A-Fa-f]+).PID_([0-9A-Fa-f]+)\\\\(.+)");
-                        // The first matching entity whose ID lacks the pattern ends the scan with
-                        // false.
-                        if (!ResultMatch.Success) { return false; }
+                        // A matching entity whose ID lacks the pattern is skipped.
+                        if (!ResultMatch.Success) { continue; }
 
                         deviceSettings["PID"] = ResultMatch.Groups[2].ToString();
                         deviceSettings["ProdString"] = "ZX USB to Optical Serial Cable";

@@ -137,14 +137,15 @@ namespace DeviceScan.Tests
 
             Assert.Equal(new[]
             {
-                "2 COM12 232 403 6001 USB Serial Port (COM12) FT4XYZ12",
-                "2 COM7 232 403 6001 USB Serial Port (COM7) AR0IIHZW"
+                "2 COM12 232 0403 6001 USB Serial Port (COM12) FT4XYZ12",
+                "2 COM7 232 0403 6001 USB Serial Port (COM7) AR0IIHZW"
             }, Records(devices));
         }
 
         [Fact]
         public void FtdiSerialByModelKeepsOnlyPortsWhoseDescriptionHoldsTheModel()
         {
+            // Every lookup opens the FTDI devices in turn; one left open could not be opened again.
             var devices = Scan("DL PowerPad", WriteTable(
                 @"FTDI\VID_0403+PID_6001+PP8336A\0000 | USB Serial Port (COM7) | " + PortsClass + " | PP8336 | PowerPad 8336",
                 @"FTDI\VID_0403+PID_6001+L452XA\0000 | USB Serial Port (COM8) | " + PortsClass + " | L452X | L452 logger",
@@ -152,8 +153,8 @@ namespace DeviceScan.Tests
 
             Assert.Equal(new[]
             {
-                "2 COM7 8336 403 6001 PowerPad 8336 PP8336",
-                "2 COM8 452 403 6001 L452 logger L452X"
+                "2 COM7 8336 0403 6001 PowerPad 8336 PP8336",
+                "2 COM8 452 0403 6001 L452 logger L452X"
             }, Records(devices));
         }
 
@@ -256,7 +257,7 @@ namespace DeviceScan.Tests
                 @"USB\VID_2177&PID_4002&PEL104 | USB Serial Device (COM5) | " + PortsClass,
                 @"USB\VID_2177&PID_4002\PEL104_00417 | USB Serial Device (COM3) | " + PortsClass), ConnectionType.Usb).Keys);
 
-            // A data logger ID without a hyphen before its serial number ends that scan.
+            // A data logger ID without a hyphen after its model number is not that model's.
             Assert.Empty(Scan("DL", WriteTable(
                 @"USB\VID_2177&PID_4002\DL913_05521 | USB Serial Device (COM4) | " + PortsClass), ConnectionType.Usb));
 
