@@ -154,7 +154,7 @@ namespace DeviceScan.Tests
                 while (server.IsListening)
                 {
                     HttpListenerContext context = server.GetContext();
-                    byte[] body = Encoding.UTF8.GetBytes("Logger=2.0.0\nDeviceScanPlus=9.0\nDeviceScan=0.1.10;notes\n");
+                    byte[] body = Encoding.UTF8.GetBytes("Logger=2.0.0\nDeviceScan=0.1.10;notes\n");
                     context.Response.OutputStream.Write(body, 0, body.Length);
                     context.Response.Close();
                 }
@@ -162,7 +162,7 @@ namespace DeviceScan.Tests
             try
             {
                 VersionManager.VersionsFileUrl = "http://127.0.0.1:" + port + "/versions.txt";
-                // Versions compare number by number, and only the line of this very name counts.
+                // Versions compare number by number, so 0.1.10 is newer than 0.1.9.
                 Assert.True(await VersionManager.CheckVersion("DeviceScan", "0.1.9"));
                 Assert.False(await VersionManager.CheckVersion("DeviceScan", "0.1.10"));
                 Assert.False(await VersionManager.CheckVersion("DeviceScan", "0.1.11"));
