@@ -26,9 +26,7 @@ namespace Gardavel.Device.Dtr
 
         protected override void AddSupportedConnections()
         {
-            // Allocates exactly one connection slot; the element keeps its default value because
-            // nothing assigns it.
-            connectionTypes = new DeviceScanBase.ConnectionType[1];
+            connectionTypes = new[] { DeviceScanBase.ConnectionType.Usb };
         }
 
         /// <summary>

@@ -24,8 +24,7 @@ namespace Gardavel.Device.Dtr
 
         protected override void AddSupportedConnections()
         {
-            // One connection slot, left at its default value.
-            connectionTypes = new DeviceScanBase.ConnectionType[1];
+            connectionTypes = new[] { DeviceScanBase.ConnectionType.Usb };
         }
 
         /// <summary>

@@ -14,8 +14,7 @@ namespace PowerPadDeviceLib
         public int ModelId { get { return 463; } }
         protected override void AddSupportedConnections()
         {
-            // Declares one connection type; the element keeps the enum's default value.
-            connectionTypes = new ConnectionType[1];
+            connectionTypes = new[] { ConnectionType.Usb };
         }
 
         public override string GetHardwareIdentifier()
