@@ -16,9 +16,9 @@ namespace DeviceScanBase
         /// </summary>
         public static readonly string BT_COMMUNICATION_TYPE = "3";
 
-        public static string GetContainerId(RegistryKey baseKey, ManagementObject registryObjectSearcher)
+        public static string GetContainerId(RegistryKey baseKey, ManagementObject comPortEntity)
         {
-            string deviceInstanceId = registryObjectSearcher["PNPDeviceID"].ToString();
+            string deviceInstanceId = comPortEntity["PNPDeviceID"].ToString();
             string devicePath = "";
 
             if (String.IsNullOrEmpty(deviceInstanceId))

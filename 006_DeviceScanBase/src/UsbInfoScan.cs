@@ -41,6 +41,7 @@ namespace DeviceScanBase
 
         private const uint DICS_FLAG_GLOBAL = 0x00000001;
         private const uint DIREG_DEV = 0x00000001;
+        private const uint SPDRP_HARDWAREID = 0x00000001;
         private const uint KEY_READ = 0x20019;
 
         // Define the property keys
@@ -136,7 +137,7 @@ namespace DeviceScanBase
                     // when SetupDiEnumDeviceInfo returns false.
                     index++;
                     // With isUnicode false, the bytes are decoded with the system ANSI code page.
-                    string deviceIdStr = GetDeviceRegistryProperty(deviceInfoSet, ref devInfoData, DIREG_DEV, false);
+                    string deviceIdStr = GetDeviceRegistryProperty(deviceInfoSet, ref devInfoData, SPDRP_HARDWAREID, false);
 
                     // These are substring tests, so pid "60" also matches "PID_6001", and the
                     // first match in enumeration order wins.
@@ -176,12 +177,12 @@ namespace DeviceScanBase
                 while (SetupDiEnumDeviceInfo(deviceInfoSet, index, ref devInfoData))
                 {
                     index++;
-                    string deviceIdStr = GetDeviceRegistryProperty(deviceInfoSet, ref devInfoData, DIREG_DEV, false);
+                    string deviceIdStr = GetDeviceRegistryProperty(deviceInfoSet, ref devInfoData, SPDRP_HARDWAREID, false);
 
                     if (deviceIdStr != null && deviceIdStr.Contains("VID_" + vid) && deviceIdStr.Contains("PID_" + pid))
                     {
                         // Open the device registry key
-                        IntPtr hKey = SetupDiOpenDevRegKey(deviceInfoSet, ref devInfoData, DIREG_DEV, 0, DIREG_DEV, KEY_READ);
+                        IntPtr hKey = SetupDiOpenDevRegKey(deviceInfoSet, ref devInfoData, DICS_FLAG_GLOBAL, 0, DIREG_DEV, KEY_READ);
                         if (hKey != IntPtr.Zero)
                         {
                             try
