@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Linq.Expressions;
 using System.Text.RegularExpressions;
 using Gardavel.Core.Plugins;
 using Microsoft.Win32;
@@ -69,8 +68,7 @@ namespace DeviceScan
         /// </summary>
         public void LoadPlugins(string path)
         {
-            // The path is added on every call, so calling this repeatedly adds the same search
-            // path more than once.
+            // The path is added on every call; the loader skips a path it already has.
             AddPath(path);
             pLoader.LoadPlugins();
         }

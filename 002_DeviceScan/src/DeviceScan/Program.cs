@@ -19,7 +19,7 @@ namespace DeviceScan
             // so arguments win. An argument --SearchMask is stored as SearchMask, the registry's
             // name.
             Dictionary<string, string> settingsFromArgs = SettingsReader.Parse(args);
-            Dictionary<string, string> userSettings = new Dictionary<string, string>();
+            Dictionary<string, string> userSettings;
             using (RegistryKey key = Registry.CurrentUser.OpenSubKey(CDAUserPath))
             {
                 userSettings = SettingsReader.Parse(key);
@@ -61,7 +61,7 @@ namespace DeviceScan
                 ds.AddInterface(ConnectionType.Ethernet);
             }
 
-            // LoadPlugins() adds this same path again, so the loader gets it twice.
+            // LoadPlugins() adds this same path again; the loader keeps one copy of each path.
             ds.AddPath(@"C:/Program Files (x86)/DataView/DeviceScan");
             ds.LoadPlugins();
 

@@ -14,8 +14,6 @@ namespace Gardavel.Core.Validation
 
         public static async Task<bool> CheckVersion(string ApplicationToBeChecked, string InstalledVersion)
         {
-            string versionsFileUrl = VersionsFileUrl;  //the link to the versions.txt
-
             //recovering the entire file
             using (HttpClient client = new HttpClient())
             {
@@ -25,7 +23,7 @@ namespace Gardavel.Core.Validation
                 {
                     // Blocks on the request, so a failure arrives wrapped in AggregateException
                     // and the timeout is reported there, not as a bare TaskCanceledException.
-                    string content = client.GetStringAsync(versionsFileUrl).Result;
+                    string content = client.GetStringAsync(VersionsFileUrl).Result;
 
                     string[] lines = content.Split(
                         new string[] { "\r\n", "\r", "\n" }, //uses different line endings
@@ -41,7 +39,7 @@ namespace Gardavel.Core.Validation
                             // Compares the versions number by number, so 10 ranks above 9; text
                             // after the first ';' is ignored.
                             int comparison = CompareVersions(parts[0].Substring(ApplicationToBeChecked.Length + 1), InstalledVersion);
-                            return (comparison > 0); // if the found version is grater than the installed version
+                            return (comparison > 0); // if the found version is greater than the installed version
                         }
                     }
                     // Also returned when the download fails, so callers cannot tell "no newer
